@@ -206,9 +206,8 @@ public class DollClothChanger : MonoBehaviour
             // flight hits the IsItemChange check and is dropped.
             PlayerManagment.IsItemChange = true;
             PlayerManagment.dressIndx = dreesIndex;
-            // The outfit flag flips now, but Dress stays visible and Top/Jeans stay hidden until
-            // the flight finishes. Only TopParticle and JeansParticle switch visibility, so
-            // picking a dress never hides Top or Jeans here.
+            // The outfit flag flips now; DressParticle shows the dress and hides Top and Jeans
+            // when the flight finishes.
             PlayerManagment.IsJeans = false;
 
             dressprefabs.GetComponent<Image>().sprite = ArrayManager.Instance.dressArray[PlayerManagment.dressIndx];
@@ -314,7 +313,7 @@ public class DollClothChanger : MonoBehaviour
         Vector2 JeansPos;
 
         RectTransformUtility.ScreenPointToLocalPointInRectangle(jeansbuttonPos[PlayerManagment.jeansIndx].GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out localPos);
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(Top.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out JeansPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(Jeans.GetComponent<RectTransform>(), myCanvas.GetComponent<RectTransform>().localPosition, Camera.main, out JeansPos);
 
         GameObject myjeans = Instantiate(jeansprefab);
         myjeans.transform.SetParent(jeansbuttonPos[PlayerManagment.jeansIndx].transform);
@@ -604,6 +603,9 @@ public class DollClothChanger : MonoBehaviour
         // A zero wait still defers the rest to a later frame instead of running inside
         // ActiveParticle. Each slot's sparkle is expected as child 0 with a ParticleSystem.
         yield return new WaitForSeconds(0f); 
+        Dress.gameObject.SetActive(true);
+        Top.gameObject.SetActive(false);
+        Jeans.gameObject.SetActive(false);
         Dress.gameObject.transform.GetChild(0).gameObject.SetActive(true);
         Dress.gameObject.transform.GetChild(0).GetComponent<ParticleSystem>().Play();
     }

@@ -125,7 +125,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 	/// Walks every installed package and compares names exactly; off Android it always reports
 	/// false.
 	/// </summary>
-	private bool checkPackageAppIsPresent(string package){
+	internal static bool checkPackageAppIsPresent(string package){
 		if (Application.platform == RuntimePlatform.Android) { 
 			AndroidJavaClass cls = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject ca = cls.GetStatic<AndroidJavaObject> ("currentActivity");

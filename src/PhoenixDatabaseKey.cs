@@ -1,0 +1,11 @@
+public class PhoenixDatabaseKey
+{
+	public enum DatabaseKey
+	{
+		KAppInstalledTime,
+		KInterSkipLoadSec,
+		KIsAdsShow,
+		KInterstitialInterval,
+		KPhoenixAdsBlockTime
+	}
+}
