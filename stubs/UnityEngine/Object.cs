@@ -73,6 +73,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+
 		internal GameObject Copy()
 		{
 			GameObject copy = new GameObject(name) { active = active };
