@@ -14,7 +14,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-	public const int ItemsPerKind = 8;
+	private const int ItemsPerKind = 8;
 
 	// Per kind of item: DollClothChanger's slot, basement, prefab and button fields, ArrayManager's
 	// sprite array, the group the slot sits in, the tool tab its buttons are on, the scene's own
@@ -173,10 +173,6 @@ public static class Host
 	}
 
 	public static T Find<T>() where T : Component => (T)Find(typeof(T));
-
-	public static GameObject Find(string path) =>
-		path.Split('/').Skip(1).Aggregate(SceneManager.GetActiveScene().GetRootGameObjects().First(o => o.name == path.Split('/')[0]),
-			(o, name) => Children(o).First(c => c.name == name));
 
 	public static void Print()
 	{
