@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using AlneZo;
 using AndroidDevice;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -53,6 +54,25 @@ public static class Host
 	public static void Build()
 	{
 		SceneManager.LoadScene(PlayerManagment.SceneNames.DressUpScene.ToString());
+		DressUpScreen();
+		GameObject ads = Make("PhoenixAds", null);
+		ads.SetActive(false);
+		ads.AddComponent<PhoenixAds>();
+		Make("GoogleAdsScript", ads).AddComponent<GoogleAdsScript>();
+		Make("FacebookAdsScript", ads).AddComponent<FacebookAdsScript>();
+		Make("PhoenixAndroidPermission", ads).AddComponent<PhoenixAndroidPermission>();
+		Make("CommonScript", ads).AddComponent<CommonScript>().Tools = new[] { Make("Tool", ads, 100, 100) };
+		GameObject adblock = Make("AdblockPopup", ads);
+		adblock.AddComponent<PhoenixAdblock>().PhoenixAdblockPanel = Make("Panel", adblock, 0, 0, false);
+		GameObject paused = Make("AdsPausedPopup", ads);
+		paused.AddComponent<PhoenixAdblockActivated>().PhoenixAdblockActivatedPanel = Make("Panel", paused, 0, 0, false);
+		ads.SetActive(true);
+		Player.Frame();
+	}
+
+	/// <summary>The dress-up scene's objects: the dress-up screen with its cross-promo banner, wired, then activated.</summary>
+	private static void DressUpScreen()
+	{
 		GameObject screen = Make("DressUpScreen", null, 540, 960);
 		screen.SetActive(false);
 		screen.AddComponent<Canvas>();
@@ -114,25 +134,10 @@ public static class Host
 		promo.AdjustmentObject = new[] { Make("TopButtons", screen, 0, 850) };
 		promo.InitPos = new Vector3(0, 850, 0);
 		promo.UpdatePos = new Vector3(0, 700, 0);
-
-		GameObject ads = Make("PhoenixAds", null);
-		ads.SetActive(false);
-		ads.AddComponent<PhoenixAds>();
-		Make("GoogleAdsScript", ads).AddComponent<GoogleAdsScript>();
-		Make("FacebookAdsScript", ads).AddComponent<FacebookAdsScript>();
-		Make("PhoenixAndroidPermission", ads).AddComponent<PhoenixAndroidPermission>();
-		Make("CommonScript", ads).AddComponent<CommonScript>().Tools = new[] { Make("Tool", ads, 100, 100) };
-		GameObject adblock = Make("AdblockPopup", ads);
-		adblock.AddComponent<PhoenixAdblock>().PhoenixAdblockPanel = Make("Panel", adblock, 0, 0, false);
-		GameObject paused = Make("AdsPausedPopup", ads);
-		paused.AddComponent<PhoenixAdblockActivated>().PhoenixAdblockActivatedPanel = Make("Panel", paused, 0, 0, false);
-
 		screen.SetActive(true);
-		ads.SetActive(true);
-		Player.Frame();
 	}
 
-	/// <summary>One input line: frames N, scene NAME, pause, resume, install PACKAGE or Type.Method [arg].</summary>
+	/// <summary>One input line: frames N, scene NAME, pause, resume, install PACKAGE, set Type.Member value, click or Type.Method [arg].</summary>
 	public static void Run(string line)
 	{
 		string[] words = line.Trim().Split(' ', 2);
@@ -148,6 +153,10 @@ public static class Host
 				break;
 			case "scene":
 				SceneManager.LoadScene(words[1]);
+				if (words[1] == PlayerManagment.SceneNames.DressUpScene.ToString())
+				{
+					DressUpScreen();
+				}
 				break;
 			case "pause":
 			case "resume":
@@ -156,20 +165,48 @@ public static class Host
 			case "install":
 				PackageManager.Installed.Add(words[1]);
 				break;
+			case "set":
+				string[] member = words[1].Split(' ', 2);
+				Set(member[0], member[1]);
+				break;
+			case "click":
+				MobileAd.Click();
+				break;
 			default:
 				Tap(words[0], words.Length > 1 ? words[1] : null);
 				break;
 		}
 	}
 
-	/// <summary>A tap on a button wired to that public method of the scene's component of that type.</summary>
+	/// <summary>
+	/// A tap on a button wired to that public method of the scene's component of that type, or a call
+	/// of a static method; a returned value prints as one line.
+	/// </summary>
 	public static void Tap(string target, string arg)
 	{
 		string[] names = target.Split('.');
-		Type type = typeof(PlayerManagment).Assembly.GetTypes().Single(t => t.Name == names[0]);
+		Type type = TypeNamed(names[0]);
 		MethodInfo method = type.GetMethod(names[1]);
-		object[] args = method.GetParameters().Select(p => arg == null ? p.DefaultValue : Convert.ChangeType(arg, p.ParameterType)).ToArray();
-		method.Invoke(Find(type), args);
+		object[] args = method.GetParameters().Select(p => arg == null ? p.DefaultValue : Value(arg, p.ParameterType)).ToArray();
+		object result = method.Invoke(method.IsStatic ? null : Find(type), args);
+		if (method.ReturnType != typeof(void))
+		{
+			Console.WriteLine(target + ": " + result);
+		}
+	}
+
+	/// <summary>What the remote configuration, the inspector or the device sets: a public field or property, static or of the scene's component.</summary>
+	public static void Set(string target, string value)
+	{
+		string[] names = target.Split('.');
+		Type type = TypeNamed(names[0]);
+		if (type.GetField(names[1]) is FieldInfo field)
+		{
+			field.SetValue(field.IsStatic ? null : Find(type), Value(value, field.FieldType));
+			return;
+		}
+		PropertyInfo property = type.GetProperty(names[1]);
+		property.SetValue(property.GetMethod.IsStatic ? null : Find(type), Value(value, property.PropertyType));
 	}
 
 	public static T Find<T>() where T : Component => (T)Find(typeof(T));
@@ -227,6 +264,10 @@ public static class Host
 		o.transform.localPosition = new Vector3(x, y, 0);
 		return o;
 	}
+
+	private static Type TypeNamed(string name) => typeof(PlayerManagment).Assembly.GetTypes().Single(t => t.Name == name);
+
+	private static object Value(string text, Type type) => type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type);
 
 	private static object Field(object target, string name) => target.GetType().GetField(name).GetValue(target);
 

@@ -133,6 +133,7 @@ public class DollClothChanger : MonoBehaviour
             // this screen.
             PlayerManagment.IsItemChange = false;
             PlayerManagment.IsJeans = true;
+            PlayerManagment.IsDressUpReset = false;
         }
         else
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AlneZo;
 using UnityEngine;
 using Xunit;
@@ -130,17 +131,19 @@ public class AdsTests : GameTest
 		Assert.Equal(new[] { 1, 4, 7 }, shown);
 	}
 
-	[Fact]
-	public void AClickStartsThePauseThatBlocksBannersAndInterstitials()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AClickStartsThePauseThatBlocksBannersAndInterstitials(bool onInterstitial)
 	{
 		InstalledDaysAgo(30);
 		Host.Build();
-		Run("scene ReadyScene", "PhoenixAds.ShowBanner", "frames 1");
-		GoogleAdsScript.HandleAdLeftApplication(null, EventArgs.Empty);
-		Run("frames 1", "PhoenixAds.ShowBanner", Show, "frames 2");
-		Assert.Equal(new[] { "banner shown: Bottom (" + PlayerManagment.p_AdsiOSTestBannerId + ")", "banner removed: Bottom" }, Printed);
+		Run("scene ReadyScene", "PhoenixAds.ShowBanner", Show, "frames 1");
+		Run(onInterstitial ? Show : string.Empty, "click", "frames 1", "PhoenixAds.ShowBanner", Show, "frames 2");
+		Assert.Equal("banner removed: Bottom", Printed.Last());
+		Assert.Equal(onInterstitial ? 4 : 2, Printed.Length);
 		Assert.True(Host.Find<PhoenixAdblockActivated>().PhoenixAdblockActivatedPanel.activeSelf);
-		Assert.Equal((false, 0), (GoogleAdsScript.IsInterstitialLoad, PlayerManagment.InterstitialCounter));
+		Assert.Equal(0, PlayerManagment.InterstitialCounter);
 		PlayerManagment.AdblockTimeInSec = "0";
 		Assert.False(PhoenixAds.Instance.AdblockDeactived());
 		Assert.Equal(string.Empty, PlayerPrefs.GetString("KPhoenixAdsBlockTime"));

@@ -29,12 +29,12 @@ public class DressUpTests : GameTest
 	[Fact]
 	public void ASavedOutfitIsRestored()
 	{
-		PlayerManagment.IsDressUpReset = false;
-		(PlayerManagment.dressIndx, PlayerManagment.topIndx, PlayerManagment.jeansIndx, PlayerManagment.hairIndx, PlayerManagment.guitarIndx) = (2, 1, 3, 4, 1);
-		(PlayerManagment.shoesIndx, PlayerManagment.necklessIndx, PlayerManagment.earringIndx, PlayerManagment.micIndx) = (-1, 5, -1, 7);
 		Host.Build();
-		Assert.Equal(new[] { "dress2", "top1", "jeans3", "hair4", "shoes1", "neckless5", null, "mic7", "guitar1" }, Slots());
+		Run("DollClothChanger.DressChange 2", "frames 20", "DollClothChanger.HairChange 4", "frames 20", "DollClothChanger.NeckLessChange 5", "frames 20");
+		Run("BottomToolSelection.ToolSelection 3", "scene ReadyScene", "scene DressUpScene", "frames 2");
+		Assert.Equal(new[] { "dress2", "top6", "jeans0", "hair4", "shoes1", "neckless5", null, "mic3", "guitar0" }, Slots());
 		Assert.Equal(new[] { true, false, false }, Shown());
+		Assert.True(Host.Find<BottomToolSelection>().InventoryPanelSelection[3].activeSelf);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api). No ad service is reached: a
 // request answers on a later frame, loaded when the device is online and the ad unit id is not
-// empty, else failed; a shown interstitial is closed by the person on the next frame. What a
-// person would see prints one line.
+// empty, else failed; a shown interstitial is closed by the person on the next frame. A click comes
+// only from the person (Click). What a person would see prints one line.
 using System;
 using UnityEngine;
 
@@ -57,6 +57,9 @@ namespace GoogleMobileAds.Api
 
 	public abstract class MobileAd
 	{
+		// The ads on the screen: the open interstitial and the shown banner.
+		protected static MobileAd openInterstitial;
+		protected static MobileAd shownBanner;
 		protected readonly string adUnitId;
 		protected bool loaded;
 		protected bool destroyed;
@@ -96,6 +99,16 @@ namespace GoogleMobileAds.Api
 
 		public virtual void Destroy() => destroyed = true;
 
+		/// <summary>
+		/// The person taps the ad on the screen, the open interstitial, else the shown banner, and
+		/// the app is left, as for a real click.
+		/// </summary>
+		public static void Click()
+		{
+			MobileAd ad = openInterstitial ?? shownBanner;
+			ad?.OnAdLeavingApplication?.Invoke(ad, EventArgs.Empty);
+		}
+
 		protected void Opening() => OnAdOpening?.Invoke(this, EventArgs.Empty);
 
 		protected void Closed() => OnAdClosed?.Invoke(this, EventArgs.Empty);
@@ -117,6 +130,7 @@ namespace GoogleMobileAds.Api
 			if (loaded && !destroyed && !shown)
 			{
 				shown = true;
+				shownBanner = this;
 				Console.WriteLine("banner shown: " + position + " (" + adUnitId + ")");
 			}
 		}
@@ -126,6 +140,7 @@ namespace GoogleMobileAds.Api
 			if (shown && !destroyed)
 			{
 				Console.WriteLine("banner removed: " + position);
+				shownBanner = shownBanner == this ? null : shownBanner;
 			}
 			base.Destroy();
 		}
@@ -148,9 +163,11 @@ namespace GoogleMobileAds.Api
 			}
 			loaded = false;
 			Console.WriteLine("interstitial opened (" + adUnitId + ")");
+			openInterstitial = this;
 			Opening();
 			Player.Later(() =>
 			{
+				openInterstitial = null;
 				Console.WriteLine("interstitial closed");
 				Closed();
 			});
