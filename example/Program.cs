@@ -53,8 +53,7 @@ public static class Host
 	/// </summary>
 	public static void Build()
 	{
-		SceneManager.LoadScene(PlayerManagment.SceneNames.DressUpScene.ToString());
-		DressUpScreen();
+		LoadScene(PlayerManagment.SceneNames.DressUpScene.ToString());
 		GameObject ads = Make("PhoenixAds", null);
 		ads.SetActive(false);
 		ads.AddComponent<PhoenixAds>();
@@ -68,6 +67,16 @@ public static class Host
 		paused.AddComponent<PhoenixAdblockActivated>().PhoenixAdblockActivatedPanel = Make("Panel", paused, 0, 0, false);
 		ads.SetActive(true);
 		Player.Frame();
+	}
+
+	/// <summary>Loads the scene; the dress-up scene's objects are built again, as Unity loads them.</summary>
+	private static void LoadScene(string name)
+	{
+		SceneManager.LoadScene(name);
+		if (name == PlayerManagment.SceneNames.DressUpScene.ToString())
+		{
+			DressUpScreen();
+		}
 	}
 
 	/// <summary>The dress-up scene's objects: the dress-up screen with its cross-promo banner, wired, then activated.</summary>
@@ -152,11 +161,7 @@ public static class Host
 				}
 				break;
 			case "scene":
-				SceneManager.LoadScene(words[1]);
-				if (words[1] == PlayerManagment.SceneNames.DressUpScene.ToString())
-				{
-					DressUpScreen();
-				}
+				LoadScene(words[1]);
 				break;
 			case "pause":
 			case "resume":
