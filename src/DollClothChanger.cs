@@ -278,7 +278,7 @@ public class DollClothChanger : MonoBehaviour
         mytop.transform.SetParent(topButtonPos[PlayerManagment.topIndx].transform);
         mytop.SetActive(true);
         mytop.transform.localScale = Vector3.one * topButtonPos[PlayerManagment.topIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localScale.x * ResoluationWiseSet.Instance.scal;
-        mytop.GetComponent<RectTransform>().localPosition = Vector2.zero + new Vector2(topButtonPos[PlayerManagment.topIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition.x, topButtonPos[PlayerManagment.topIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition.y* ResoluationWiseSet.Instance.scal);
+        mytop.GetComponent<RectTransform>().localPosition = Vector2.zero + new Vector2(topButtonPos[PlayerManagment.topIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition.x* ResoluationWiseSet.Instance.scal, topButtonPos[PlayerManagment.topIndx].transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition.y* ResoluationWiseSet.Instance.scal);
         mytop.transform.SetParent(TopBasement.transform);
 
         // The top/jeans group sits above the dress while the flight plays.
