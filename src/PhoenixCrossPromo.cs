@@ -99,7 +99,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 				}
 
 				if (exceptionFound) {
-					
+					Application.OpenURL("https://play.google.com/store/apps/details?id="+CurrentPlatformBundle);
 				}else{
 					ca.Call("startActivity", intent);
 				}
@@ -109,7 +109,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 				cls.Dispose();
 				ca.Dispose();
 				pm.Dispose();
-				intent.Dispose ();
+				intent?.Dispose ();
 
 			}else{
 				Application.OpenURL("https://play.google.com/store/apps/details?id="+CurrentPlatformBundle);
@@ -117,6 +117,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 		} else if (Application.isEditor) {
 			Application.OpenURL (iOSStoreLink);
 		}else{
+			Application.OpenURL (iOSStoreLink);
 		}
 
 	}
@@ -127,15 +128,15 @@ public class PhoenixCrossPromo : MonoBehaviour {
 	/// </summary>
 	internal static bool checkPackageAppIsPresent(string package){
 		if (Application.platform == RuntimePlatform.Android) { 
-			AndroidJavaClass cls = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject ca = cls.GetStatic<AndroidJavaObject> ("currentActivity");
-			AndroidJavaObject pm = ca.Call<AndroidJavaObject> ("getPackageManager");
-			AndroidJavaObject list = pm.Call<AndroidJavaObject> ("getInstalledPackages", 0);
+			using AndroidJavaClass cls = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			using AndroidJavaObject ca = cls.GetStatic<AndroidJavaObject> ("currentActivity");
+			using AndroidJavaObject pm = ca.Call<AndroidJavaObject> ("getPackageManager");
+			using AndroidJavaObject list = pm.Call<AndroidJavaObject> ("getInstalledPackages", 0);
 
 			int count = list.Call<int> ("size");
 
 			for(int i = 0; i < count; i++) {
-				AndroidJavaObject pkg = list.Call<AndroidJavaObject> ("get", i);
+				using AndroidJavaObject pkg = list.Call<AndroidJavaObject> ("get", i);
 				String pkgName = pkg.Get<String> ("packageName");
 
 				if (pkgName.CompareTo (package) == 0)
@@ -276,7 +277,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 	}
 
 	IEnumerator StartWebPDownload(PhoenixCrossPromoData.CrossPromoGamesList items,string link){
-		WWW lWebStream = new WWW (link);
+		using WWW lWebStream = new WWW (link);
 		yield return lWebStream;
 
 		Error lError;

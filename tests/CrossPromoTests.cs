@@ -28,11 +28,13 @@ public class CrossPromoTests : GameTest
 
 	private static bool Shown() => Promo.rawImage.enabled && Promo.GetComponent<Button>().enabled && Promo.GamePadImage.activeSelf;
 
-	[Fact]
-	public void InTheEditorTheBannerShowsTheiOSGameAndOpensItsStoreLink()
+	[Theory]
+	[InlineData(RuntimePlatform.LinuxEditor)]
+	[InlineData(RuntimePlatform.IPhonePlayer)]
+	public void InTheEditorAndOniOSTheBannerShowsTheiOSGameAndOpensItsStoreLink(RuntimePlatform platform)
 	{
 		StorePromo("icon.webp");
-		ShowBanner(RuntimePlatform.LinuxEditor);
+		ShowBanner(platform);
 		Assert.True(Shown());
 		Assert.Equal("Cake Shop\n Install", Promo.GameNameText.text);
 		Assert.Equal((4, 4), (Promo.rawImage.texture.width, Promo.rawImage.texture.height));
