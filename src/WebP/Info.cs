@@ -16,13 +16,12 @@ namespace WebP
             uint version =
                 (uint)NativeBindings.WebPGetDecoderVersion();
  
-            // The native value packs v0 in bits 16-23, v1 in 8-15 and v2 in 0-7. Here "major"
-            // holds the low byte and "revision" the high byte, so printing revision first yields
-            // v0.v1.v2: 0x000601 gives "0.6.1".
-            uint major = version & 0x000000ff;
+            // The native value packs v0 in bits 16-23, v1 in 8-15 and v2 in 0-7: 0x000601 gives
+            // "0.6.1".
+            uint revision = version & 0x000000ff;
             uint minor = (version >> 8) & 0x000000ff;
-            uint revision = (version >> 16) & 0x000000ff;
-            return revision + "." + minor + "." + major;
+            uint major = (version >> 16) & 0x000000ff;
+            return major + "." + minor + "." + revision;
         }
  
  
@@ -38,10 +37,10 @@ namespace WebP
                 (uint)NativeBindings.WebPGetEncoderVersion();
  
             // Same byte layout as the decoder version: the high byte is printed first.
-            uint major = version & 0x000000ff;
+            uint revision = version & 0x000000ff;
             uint minor = (version >> 8) & 0x000000ff;
-            uint revision = (version >> 16) & 0x000000ff;
-            return revision + "." + minor + "." + major;
+            uint major = (version >> 16) & 0x000000ff;
+            return major + "." + minor + "." + revision;
         }
     }
 }
