@@ -68,7 +68,7 @@ public class GoogleAdsScript : MonoBehaviour
 								PhoenixAds.Instance.InterstitialAdsClick();
 							}
 						}
-						else if (Convert.ToInt32(dataWithoutKey) >= (long)(Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u))
+						else if (Convert.ToInt32(dataWithoutKey) >= Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u)
 						{
 							PhoenixAds.Instance.InterstitialAdsClick();
 						}
@@ -99,7 +99,7 @@ public class GoogleAdsScript : MonoBehaviour
 							PhoenixAds.Instance.InterstitialAdsClose();
 						}
 					}
-					else if (Convert.ToInt32(dataWithoutKey2) >= (long)(Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u))
+					else if (Convert.ToInt32(dataWithoutKey2) >= Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u)
 					{
 						PhoenixAds.Instance.InterstitialAdsClose();
 					}

@@ -37,7 +37,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 		playNowText.gameObject.SetActive (false);
 		GamePadImage.SetActive (false);
 
-		if (GameNameText != (Text)null)
+		if (GameNameText != null)
 			GameNameText.gameObject.SetActive (false);
 
 		GetComponent<Button>().enabled=false;
@@ -168,7 +168,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 		playNowText.gameObject.SetActive (false);
 		GamePadImage.SetActive (false);
 
-		if (GameNameText != (Text)null)
+		if (GameNameText != null)
 			GameNameText.gameObject.SetActive (false);
 
 		GetComponent<Button>().enabled=false;
@@ -213,7 +213,7 @@ public class PhoenixCrossPromo : MonoBehaviour {
 			GetComponent<Image>().enabled = true;
 			rawImage.enabled = true;
 			playNowText.gameObject.SetActive (true);
-			if (GameNameText != (Text)null) {
+			if (GameNameText != null) {
 				// The label reflects install state: "Play Now" when the package is found,
 				// "Install" otherwise.
 				if (checkPackageAppIsPresent (CurrentPlatformBundle)) {

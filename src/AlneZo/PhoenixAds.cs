@@ -29,7 +29,6 @@ namespace AlneZo
 		/// </summary>
 		public string CurrentAdsId(AdsType tp)
 		{
-			string empty = string.Empty;
 			if (tp == AdsType.Banner)
 			{
 				if (Application.platform == RuntimePlatform.Android)
@@ -54,7 +53,7 @@ namespace AlneZo
 				}
 				return (!IsTest) ? PlayerManagment.AdsiOSInterstitialId : PlayerManagment.p_AdsiOSTestInterstitialId;
 			}
-			return empty;
+			return string.Empty;
 		}
 
 		public void RemoveAds()
