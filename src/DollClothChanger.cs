@@ -186,7 +186,7 @@ public class DollClothChanger : MonoBehaviour
     /// The index must be valid for both dressArray and dressButtonPos, and each button needs at
     /// least one child whose transform supplies the start scale and offset.
     /// </summary>
-    public void DressChange(int dreesIndex)
+    public void DressChange(int dressIndex)
     {
         // While NotPlayingUntilRateUs is false, the tap is ignored completely: no lock, no index
         // change, no sound.
@@ -194,7 +194,7 @@ public class DollClothChanger : MonoBehaviour
         {
             // The activeSelf test lets the same dress be picked again while the top-and-jeans
             // outfit is showing, which switches back to the dress.
-            if (PlayerManagment.dressIndx == dreesIndex && Dress.gameObject.activeSelf)
+            if (PlayerManagment.dressIndx == dressIndex && Dress.gameObject.activeSelf)
             {
                 return;
             }
@@ -206,7 +206,7 @@ public class DollClothChanger : MonoBehaviour
             // Claiming the lock before any other work means a second tap arriving during the
             // flight hits the IsItemChange check and is dropped.
             PlayerManagment.IsItemChange = true;
-            PlayerManagment.dressIndx = dreesIndex;
+            PlayerManagment.dressIndx = dressIndex;
             // The outfit flag flips now; DressParticle shows the dress and hides Top and Jeans
             // when the flight finishes.
             PlayerManagment.IsJeans = false;

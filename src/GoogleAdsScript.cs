@@ -88,18 +88,18 @@ public class GoogleAdsScript : MonoBehaviour
 			if (MarketingScript.checkClickPackageAppIsPresent() && MarketingScript.TodayTaskAvailable)
 			{
 				MarketingScript.ImpressionShow();
-				string dataWithoutKey2 = DatabaseScript.GetDataWithoutKey(MarketingScript.KInterstitialCount);
-				if (dataWithoutKey2 != string.Empty)
+				string dataWithoutKey = DatabaseScript.GetDataWithoutKey(MarketingScript.KInterstitialCount);
+				if (dataWithoutKey != string.Empty)
 				{
-					if (dataWithoutKey2 == "0")
+					if (dataWithoutKey == "0")
 					{
-						dataWithoutKey2 = DatabaseScript.GetDataWithoutKey(MarketingScript.KMTodayAPI);
-						if (dataWithoutKey2 == DateTime.Now.ToString("dd-MM-yyyy"))
+						dataWithoutKey = DatabaseScript.GetDataWithoutKey(MarketingScript.KMTodayAPI);
+						if (dataWithoutKey == DateTime.Now.ToString("dd-MM-yyyy"))
 						{
 							PhoenixAds.Instance.InterstitialAdsClose();
 						}
 					}
-					else if (Convert.ToInt32(dataWithoutKey2) >= Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u)
+					else if (Convert.ToInt32(dataWithoutKey) >= Convert.ToUInt32(MarketingScript.MarketInterCount) + 1u)
 					{
 						PhoenixAds.Instance.InterstitialAdsClose();
 					}

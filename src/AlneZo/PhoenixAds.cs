@@ -226,13 +226,13 @@ namespace AlneZo
 				DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, data, true);
 			}
 			DateTime dateTime = new DateTime(Convert.ToInt64(data));
-			string data2 = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KInterSkipLoadSec);
-			if (data2 == string.Empty)
+			string skipLoadSec = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KInterSkipLoadSec);
+			if (skipLoadSec == string.Empty)
 			{
-				data2 = "604800";
-				DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KInterSkipLoadSec, data2, true);
+				skipLoadSec = "604800";
+				DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KInterSkipLoadSec, skipLoadSec, true);
 			}
-			if (DateTime.Now.Subtract(dateTime).TotalSeconds >= Convert.ToDouble(data2))
+			if (DateTime.Now.Subtract(dateTime).TotalSeconds >= Convert.ToDouble(skipLoadSec))
 			{
 				return true;
 			}
